@@ -111,6 +111,11 @@ namespace DeepL.Models.DocumentTranslation
         /// The mapper returns this for the detailed code "811_document_inflight_limit_reached" on a
         /// ResourceExhausted status.
         /// </summary>
-        InflightLimitReached
+        InflightLimitReached,
+        /// <summary>
+        /// No kind applies: the default of DocumentError, and the kind of a failure that is not a
+        /// DocumentTranslationException.
+        /// </summary>
+        None
     }
 }

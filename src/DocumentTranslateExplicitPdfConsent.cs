@@ -6,6 +6,8 @@ namespace DeepL.Models.DocumentTranslation
     public enum DocumentTranslateExplicitPdfConsent
     {
         Given,
-        NotGiven
+        NotGiven,
+        Confirm,
+        NotConfirm
     }
 }

@@ -1,0 +1,7 @@
+namespace DeepL.Models.Account
+{
+    public enum TeamStatus
+    {
+        None
+    }
+}

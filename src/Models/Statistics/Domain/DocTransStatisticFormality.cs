@@ -1,0 +1,10 @@
+namespace DeepL.Models.Statistics.Domain
+{
+    public enum DocTransStatisticFormality
+    {
+        NotRequested,
+        Formal,
+        Informal,
+        Automatic
+    }
+}

@@ -1,0 +1,9 @@
+using DeepL.Models.Messages;
+
+namespace DeepL.Utilities.Events
+{
+    public interface IEventPublisher
+    {
+        void Publish(Message message);
+    }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.Utilities.Logging
+{
+    public interface ILogger
+    {
+        void Warning(string messageTemplate, params object[] values);
+    }
+}
