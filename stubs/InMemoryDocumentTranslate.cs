@@ -76,7 +76,7 @@ namespace Stubs
             {
                 var stored = Find(document.Id, document.Key) ?? throw new DocumentTranslationRpcException();
                 stored.TranslationStarted = true;
-                stored.LanguagesEqual = document.TargetLanguage.TwoLetterISOLanguageName == detectedLanguage.TwoLetterISOLanguageName;
+                stored.LanguagesEqual = document.TargetLanguage.TwoLetterISOLanguageName == detectedLanguage?.TwoLetterISOLanguageName;
             }
 
             return Task.CompletedTask;
