@@ -29,14 +29,13 @@ namespace DeepL.Models.DocumentTranslation.Tests
 
         /// <summary>Status requests wait for it.</summary>
         public Task Gate { get; set; } = Task.CompletedTask;
-        public Exception UploadError { get; set; }
         public Exception StatusError { get; set; }
         public DocumentStatus Status { get; set; }
 
         public Task<DocumentKey> UploadAsync(Stream source, Document document, DocumentTranslateExplicitPdfConsent explicitPdfConsent, CancellationToken cancel = default)
         {
             Consents.Enqueue(explicitPdfConsent);
-            return UploadError is null ? service.UploadAsync(source, document, explicitPdfConsent, cancel) : throw UploadError;
+            return service.UploadAsync(source, document, explicitPdfConsent, cancel);
         }
 
         public async Task<DocumentStatus> GetStatusAsync(DocumentKey documentKey, CancellationToken cancel = default)
