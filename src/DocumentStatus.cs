@@ -6,7 +6,7 @@ namespace DeepL.Models.DocumentTranslation
 {
     /// <summary>
     /// Equality compares only Status, so two failures with different errors count as equal. Equals
-    /// throws when given null.
+    /// returns false when given null.
     /// </summary>
     public sealed class DocumentStatus : IEquatable<DocumentStatus>
     {
@@ -54,7 +54,7 @@ namespace DeepL.Models.DocumentTranslation
         /// GetHashCode is not overridden to match, so hashed collections do not group statuses by
         /// Status.
         /// </summary>
-        public bool Equals(DocumentStatus other) => Status == other.Status;
+        public bool Equals(DocumentStatus other) => other != null && Status == other.Status;
         
         public override string ToString() => Status.ToString();
      
