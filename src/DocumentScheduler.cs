@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -32,7 +33,7 @@ namespace DeepL.Models.DocumentTranslation
         /// removed once its run completes or is cancelled, so the same document can be queued again
         /// later.
         /// </summary>
-        readonly Dictionary<Document, Subscription> pending = new Dictionary<Document, Subscription>();
+        readonly ConcurrentDictionary<Document, Subscription> pending = new ConcurrentDictionary<Document, Subscription>();
         readonly IDocumentSchedulerSettings settings;
         readonly IEventPublisher events;
         readonly IDocumentTranslate documentTranslate;
@@ -384,12 +385,16 @@ namespace DeepL.Models.DocumentTranslation
         void OnError(Document document, Exception exception, int? elapsedTranslationTimeMillis = null)
         {
             // A Failed status that came from the server is kept, so its detailed error code is not
-            // replaced by the exception text.
-            if (document.Status.Status != Status.Failed)
+            // replaced by the exception text. It is checked on the main scheduler, after the polled
+            // statuses queued there.
+            DocumentStatus status = BuildFailedStatus(exception);
+            OnMainScheduler(() =>
             {
-                DocumentStatus status = BuildFailedStatus(exception);
-                OnMainScheduler(() => document.Status = status);
-            }
+                if (document.Status.Status != Status.Failed)
+                {
+                    document.Status = status;
+                }
+            });
 
             DocumentTranslationStatisticErrorKind statisticErrorKind = DetermineStatisticErrorKind(exception);
 
@@ -460,9 +465,8 @@ namespace DeepL.Models.DocumentTranslation
 
         void DisposeSubscription(Document document)
         {
-            if (pending.TryGetValue(document, out var subscription))
+            if (pending.TryRemove(document, out var subscription))
             {
-                pending.Remove(document);
                 subscription.Dispose();
             }
         }
@@ -568,9 +572,10 @@ namespace DeepL.Models.DocumentTranslation
             {
                 allFiles.Add(otherDocument);
                 var cancellationSource = new CancellationTokenSource();
-                pending.Add(otherDocument,new Subscription(cancellationSource));
+                pending.TryAdd(otherDocument,new Subscription(cancellationSource));
+                var cancel = cancellationSource.Token;
 
-                WorkScheduler.ScheduleAsync(() => Process(otherDocument, DocumentTranslateExplicitPdfConsent.NotGiven, cancellationSource.Token));
+                WorkScheduler.ScheduleAsync(() => Process(otherDocument, DocumentTranslateExplicitPdfConsent.NotGiven, cancel));
                 documentsAdded.Add(otherDocument);
             }
 
@@ -583,7 +588,7 @@ namespace DeepL.Models.DocumentTranslation
                     // remove them while the dialog is open.
                     allFiles.Add(pdfDocument);
                     var cancellationSource = new CancellationTokenSource();
-                    pending.Add(pdfDocument, new Subscription(cancellationSource));
+                    pending.TryAdd(pdfDocument, new Subscription(cancellationSource));
                 }
 
                 var pdfConfirmResult = await privacyPolicyConfirm.AskUserForDataPrivacyConfirm();
@@ -596,11 +601,15 @@ namespace DeepL.Models.DocumentTranslation
                     case AskForConfirmationResult.Confirm:
                         foreach (var pdfDocument in pdfDocuments)
                         {
-                            // Reuses the source created before the prompt; if the document was
-                            // removed during the prompt, its pending entry is gone and this lookup
-                            // throws.
-                            var cancellationSource = pending[pdfDocument].CancellationTokenSource;
-                            WorkScheduler.ScheduleAsync(() => Process(pdfDocument, explizitPdfConfirm, cancellationSource.Token));
+                            // Reuses the source created before the prompt; a document removed or
+                            // cancelled during the prompt has no pending entry and is skipped.
+                            if (!pending.TryGetValue(pdfDocument, out var subscription))
+                            {
+                                continue;
+                            }
+
+                            var cancel = subscription.CancellationTokenSource.Token;
+                            WorkScheduler.ScheduleAsync(() => Process(pdfDocument, explizitPdfConfirm, cancel));
                             documentsAdded.Add(pdfDocument);
                         }
 
@@ -655,9 +664,8 @@ namespace DeepL.Models.DocumentTranslation
         /// </summary>
         public void CancelDocument(Document document)
         {
-            if(pending.TryGetValue(document, out var subscription))
+            if(pending.TryRemove(document, out var subscription))
             {
-                pending.Remove(document);
                 subscription.Cancel();
             }
         }

@@ -48,6 +48,9 @@ namespace DeepL.Models.DocumentTranslation.Tests
 
         public AskForConfirmationResult Consent { get; set; } = AskForConfirmationResult.Confirm;
 
+        /// <summary>What the user does while the consent prompt is open.</summary>
+        public Action DuringPrompt { get; set; } = () => { };
+
         /// <summary>The names in Documents at each consent prompt.</summary>
         public ConcurrentQueue<string[]> Prompts { get; } = new ConcurrentQueue<string[]>();
 
@@ -115,13 +118,14 @@ namespace DeepL.Models.DocumentTranslation.Tests
 
         public IScheduler MainScheduler => mainScheduler;
 
-        public IScheduler BackgroundScheduler => TaskPoolScheduler.Default;
+        public IScheduler BackgroundScheduler { get; set; } = TaskPoolScheduler.Default;
 
         public TimeSpan PollingInterval => TimeSpan.FromMilliseconds(5);
 
         public Task<AskForConfirmationResult> AskUserForDataPrivacyConfirm()
         {
             Prompts.Enqueue(Scheduler.Documents.Select(document => document.DisplayName).ToArray());
+            DuringPrompt();
             return Task.FromResult(Consent);
         }
 

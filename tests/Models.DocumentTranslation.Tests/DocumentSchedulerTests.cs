@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reactive.Concurrency;
+using System.Threading;
 using System.Threading.Tasks;
 using DeepL.Models.DocumentTranslation.Formality;
 using DeepL.Models.DocumentTranslation.Messages;
@@ -49,6 +51,22 @@ namespace DeepL.Models.DocumentTranslation.Tests
             Assert.Equal(3, added.Count);
             Assert.Equal(new[] { "a.txt", "b.pdf", "c.pdf" }, Assert.Single(caller.Prompts));
             Assert.Equal(new[] { DocumentTranslateExplicitPdfConsent.NotGiven, consent, consent }.OrderBy(c => c), service.Consents.OrderBy(c => c));
+        }
+
+        [Fact]
+        public async Task PdfRemovedDuringThePromptIsSkippedAndTheOtherIsUploaded()
+        {
+            var service = new ScriptedTranslate();
+            using var caller = new Caller(service);
+            var removed = caller.NewDocument("b.pdf", "pdf");
+            caller.DuringPrompt = () => caller.Scheduler.RemoveDocument(removed);
+
+            var added = await caller.Scheduler.AddDocuments(new[] { removed, caller.NewDocument("c.pdf", "pdf") });
+            await caller.Message<DocumentTranslationCompleted>();
+
+            Assert.Equal("c.pdf", Assert.Single(added).DisplayName);
+            Assert.Single(service.Consents);
+            Assert.DoesNotContain(removed, caller.Scheduler.Documents);
         }
 
         [Theory]
@@ -123,6 +141,24 @@ namespace DeepL.Models.DocumentTranslation.Tests
         }
 
         [Fact]
+        public async Task DocumentCancelledBeforeItsRunStartsIsCancelled()
+        {
+            using var caller = new Caller(new ScriptedTranslate());
+            using var background = new EventLoopScheduler();
+            using var release = new ManualResetEventSlim();
+            caller.BackgroundScheduler = background;
+            background.Schedule(release.Wait);
+            var document = caller.NewDocument("a.txt", "text");
+
+            await caller.Scheduler.AddDocument(document);
+            caller.Scheduler.CancelDocument(document);
+            release.Set();
+
+            await Caller.Until(() => document.Status.Status == Status.Cancelled);
+            Assert.DoesNotContain(document, caller.Scheduler.Documents);
+        }
+
+        [Fact]
         public async Task CancellationInsideServiceErrorTakesCancelPath()
         {
             var service = new ScriptedTranslate { StatusError = new DocumentTranslationException(DocumentErrorKind.TranslationFailed, new TaskCanceledException()) };
@@ -151,6 +187,8 @@ namespace DeepL.Models.DocumentTranslation.Tests
             }
 
             using var caller = new Caller(service);
+            // A busy main scheduler still holds the server's Failed status when the run fails.
+            caller.MainScheduler.Schedule(() => Thread.Sleep(200));
             var document = caller.NewDocument("a.txt", content, "de", formality: DocTransFormality.Informal);
 
             await caller.Scheduler.AddDocument(document);
@@ -159,6 +197,7 @@ namespace DeepL.Models.DocumentTranslation.Tests
             Assert.Equal(Status.Failed, document.Status.Status);
             Assert.Equal(kind, document.Status.DocumentError.Kind);
             Assert.Equal(serverCode ?? string.Empty, document.Status.DocumentError.DetailedErrorCode);
+            Assert.Equal(serverCode != null, document.Status.DocumentError.Message == "failed on the server");
             Assert.Equal(DocumentTranslationStatisticKind.DocumentTranslationFailed, statistic.Kind);
             Assert.Equal("txt", statistic.Data.Extension);
             Assert.Equal("de", statistic.Data.TargetLanguage.Name);
