@@ -525,8 +525,8 @@ namespace DeepL.Models.DocumentTranslation
             }
             
             /// <summary>
-            /// Cancel disposes the source right after signalling, so the token must not be used
-            /// again after this.
+            /// Cancel disposes the source right after signalling, so its Token must be read before
+            /// this; a token read earlier still reports the cancel.
             /// </summary>
             public void Cancel()
             {
