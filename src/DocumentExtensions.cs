@@ -20,15 +20,15 @@ namespace DeepL.Models.DocumentTranslation
         {
             switch (extension)
             {
-                case ".docx":
+                case FileExtensions.DocXExtension:
                     return isUserLoggedIn ? 10 : 5;
-                case ".pptx":
+                case FileExtensions.PptXExtension:
                     return isUserLoggedIn ? 10 : 5;
-                case ".pdf":
+                case FileExtensions.PdfExtension:
                     return isUserLoggedIn ? 10 : 5;
-                case ".html":
+                case FileExtensions.HtmlExtension:
                     return isUserLoggedIn ? 5 : 0;
-                case ".txt":
+                case FileExtensions.TxtExtension:
                     return isUserLoggedIn ? 1 : 0;
                 default:
                     return 0;

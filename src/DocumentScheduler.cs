@@ -568,7 +568,7 @@ namespace DeepL.Models.DocumentTranslation
 
             // Non-PDF documents are scheduled right away without a consent prompt, and the server
             // is told consent was not given.
-            foreach (var otherDocument in filteredDocuments.Where(doc=> FileExtensions.GetExtension(doc.FileName) != ".pdf").ToList())
+            foreach (var otherDocument in filteredDocuments.Where(doc=> FileExtensions.GetExtension(doc.FileName) != FileExtensions.PdfExtension).ToList())
             {
                 allFiles.Add(otherDocument);
                 var cancellationSource = new CancellationTokenSource();
@@ -579,7 +579,7 @@ namespace DeepL.Models.DocumentTranslation
                 documentsAdded.Add(otherDocument);
             }
 
-            var pdfDocuments = filteredDocuments.Where(doc => FileExtensions.GetExtension(doc.FileName) == ".pdf").ToList();
+            var pdfDocuments = filteredDocuments.Where(doc => FileExtensions.GetExtension(doc.FileName) == FileExtensions.PdfExtension).ToList();
             if (pdfDocuments.Any())
             {
                 foreach (var pdfDocument in pdfDocuments)
