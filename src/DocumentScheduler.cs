@@ -99,14 +99,14 @@ namespace DeepL.Models.DocumentTranslation
         /// OnCompletion as the single outcome. Only the time from analysis through translation is
         /// measured, so upload and download time stay out of the statistic.
         /// </summary>
-        async Task Process(Document document, DocumentTranslateExplicitPdfConsent explizitPdfConsent, CancellationToken cancel)
+        async Task Process(Document document, DocumentTranslateExplicitPdfConsent explicitPdfConsent, CancellationToken cancel)
         {
             Exception relevantException = null;
             int? elapsedTranslationTimeMillis = null;
 
             try
             {
-                await Upload(document,explizitPdfConsent, cancel);
+                await Upload(document, explicitPdfConsent, cancel);
 
                 try
                 {
@@ -594,7 +594,7 @@ namespace DeepL.Models.DocumentTranslation
                 var pdfConfirmResult = await privacyPolicyConfirm.AskUserForDataPrivacyConfirm();
                 // Only an explicit Confirm is sent as Confirm; a silent confirm still schedules
                 // the file but is sent as NotConfirm.
-                var explizitPdfConfirm = pdfConfirmResult == AskForConfirmationResult.Confirm ? DocumentTranslateExplicitPdfConsent.Confirm : DocumentTranslateExplicitPdfConsent.NotConfirm;
+                var explicitPdfConsent = pdfConfirmResult == AskForConfirmationResult.Confirm ? DocumentTranslateExplicitPdfConsent.Confirm : DocumentTranslateExplicitPdfConsent.NotConfirm;
                 switch (pdfConfirmResult)
                 {
                     case AskForConfirmationResult.SilentConfirm:
@@ -609,7 +609,7 @@ namespace DeepL.Models.DocumentTranslation
                             }
 
                             var cancel = subscription.CancellationTokenSource.Token;
-                            WorkScheduler.ScheduleAsync(() => Process(pdfDocument, explizitPdfConfirm, cancel));
+                            WorkScheduler.ScheduleAsync(() => Process(pdfDocument, explicitPdfConsent, cancel));
                             documentsAdded.Add(pdfDocument);
                         }
 
